@@ -1,0 +1,17 @@
+using UnityEngine;
+
+/// <summary>
+/// Asset data holding a title, an icon and a list of text sections with links.
+/// </summary>
+public class Readme : ScriptableObject
+{
+    public Texture2D icon;
+    public string title;
+    public Section[] sections;
+    public bool loadedLayout;
+    [System.Serializable]
+    public class Section
+    {
+        public string heading, text, linkText, url;
+    }
+}
