@@ -14,8 +14,7 @@ public class CSVToJsonConverter : MonoBehaviour
     }
 
     /// <summary>
-    /// Same column layout as CSVReader, but audio is loaded by bare name rather than under
-    /// "Audio/".
+    /// Same column layout as CSVReader, and audio is loaded under "Audio/" as it does.
     /// </summary>
     List<ProgramData> ConvertCSVToProgramData(string csvText)
     {
@@ -34,9 +33,9 @@ public class CSVToJsonConverter : MonoBehaviour
                     programName = fields[1].Trim(),
                     image = fields[2].Trim(),
                     option1Text = fields[3].Trim(),
-                    option1Audio = Resources.Load<AudioClip>(fields[4].Trim() ?? ""),
+                    option1Audio = Resources.Load<AudioClip>("Audio/" + fields[4].Trim()),
                     option2Text = fields[5].Trim(),
-                    option2Audio = Resources.Load<AudioClip>(fields[6].Trim() ?? "")
+                    option2Audio = Resources.Load<AudioClip>("Audio/" + fields[6].Trim())
                 };
                 programDataList.Add(programData);
             }

@@ -81,6 +81,8 @@ public class GameManager : MonoBehaviour
 
     public void ChooseOption()
     {
+        currentState = GameState.PlayingAudio;
+        PlayAudio();
     }
 
     public void GameOver()

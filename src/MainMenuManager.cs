@@ -8,10 +8,11 @@ public class MainMenuManager : MonoBehaviour
         
     }
     /// <summary>
-    /// Empty; the start button calls GameManager.StartGame instead.
+    /// Starts the game through GameManager, as the start button does.
     /// </summary>
     public void StartGame()
     {
+        GameManager.Instance.StartGame();
     }
 
     public void ExitGame()

@@ -123,7 +123,6 @@ public class OptionManager : MonoBehaviour
 
         // 播放音频
         audioSource.PlayOneShot(audioClip);
-        audioSource.PlayOneShot(audioClip);
 
         // 禁用按钮防止重复点击
         option1Button.interactable = false;

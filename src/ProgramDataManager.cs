@@ -11,6 +11,7 @@ public class ProgramDataManager : MonoBehaviour
 
     public void LoadProgramData()
     {
+        programDataList = GetComponent<CSVReader>().readdata("programcsv");
     }
 
     /// <summary>

@@ -53,6 +53,28 @@ public class GameTests
         scene.menu.onClick.Invoke();
         Assert.True(game.mainMenuCanvas.gameObject.activeSelf);
         Assert.False(game.gameCanvas.gameObject.activeSelf);
+
+        scene.mainMenu.StartGame();
+        Assert.True(game.gameCanvas.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ChooseOptionPlaysFiveSecondsAndRestartResumesChoosing()
+    {
+        GameManager game = scene.game;
+        game.ChooseOption();
+        Assert.Equal(GameManager.GameState.PlayingAudio, game.currentState);
+        Engine.Frame(4.5f);
+        Assert.Equal(GameManager.GameState.PlayingAudio, game.currentState);
+        Engine.Frame(0.5f);
+        Assert.Equal(GameManager.GameState.ChoosingOption, game.currentState);
+
+        game.GameOver();
+        Assert.Equal(GameManager.GameState.GameOver, game.currentState);
+        scene.menu.onClick.Invoke();
+        scene.restart.onClick.Invoke();
+        Assert.Equal(GameManager.GameState.ChoosingOption, game.currentState);
+        Assert.True(game.gameCanvas.gameObject.activeSelf);
     }
 
     [Fact]
@@ -65,15 +87,46 @@ public class GameTests
         {
             Assert.Equal(items[pick], options.programNameText.text);
             Assert.True(options.option1Button.interactable && options.option2Button.interactable);
-            float length = options.currentProgram.option1Audio.length;
+            AudioClip clip = options.currentProgram.option1Audio;
+            TextWriter console = Console.Out;
+            StringWriter log = new StringWriter();
+            Console.SetOut(log);
             options.option1Button.onClick.Invoke();
+            Console.SetOut(console);
+            Assert.Equal("AudioSource plays " + clip.name, log.ToString().Trim());
             Assert.False(options.option1Button.interactable || options.option2Button.interactable);
-            Engine.Frame(length / 2);
+            Engine.Frame(clip.length / 2);
             Assert.Equal(items[pick], options.programNameText.text);
-            Engine.Frame(length / 2);
+            Engine.Frame(clip.length / 2);
         }
         Assert.True(options.endGamePanel.activeSelf);
         Assert.Equal(items[5], options.programNameText.text);
+    }
+
+    [Fact]
+    public void ProgramDataManagerHandsRowsOutInOrder()
+    {
+        GameObject holder = new GameObject();
+        holder.AddComponent<CSVReader>();
+        ProgramDataManager manager = holder.AddComponent<ProgramDataManager>();
+        manager.LoadProgramData();
+        Assert.Equal(items, items.Select(_ => manager.GetNextProgram().programName));
+        Assert.Null(manager.GetNextProgram());
+        manager.ResetProgramData();
+        Assert.Equal(items[0], manager.GetNextProgram().programName);
+    }
+
+    [Fact]
+    public void ConverterLogsEveryRowWithItsClips()
+    {
+        string log = firstFrameLog.ToString();
+        string json = log.Substring(log.IndexOf("{\n"));
+        foreach (string item in items)
+        {
+            Assert.Contains($"\"programName\": \"{item}\"", json);
+        }
+        Assert.Equal(2 * items.Length, json.Split("\"instanceID\"").Length - 1);
+        Assert.DoesNotContain("\"instanceID\": 0", json);
     }
 
     [Fact]
