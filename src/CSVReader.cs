@@ -43,9 +43,8 @@ public class CSVReader: MonoBehaviour
     /// Loads the list and logs each programName; the name passed is a Resources path without
     /// extension.
     /// </summary>
-    public List<ProgramData> readdata(string exampleCSV)
+    public List<ProgramData> readdata(string csvFileName)
     {
-        string csvFileName = exampleCSV;
         List<ProgramData> programDataList = LoadProgramDataFromCSV(csvFileName);
         
 
